@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -128,17 +127,17 @@ namespace TG11___Im_back {
 			tunnel.Parameters["TunnelY"].SetValue(2f);
 			tunnel.Parameters["TunnelTime"].SetValue(0f);
 
-			// The four corners sit at clip-space ±1, so the fan covers the whole screen whatever
+			// The four corners sit at clip-space ±1, so the strip covers the whole screen whatever
 			// the view or projection. The texture coordinates run from -1 to 1 for the shader.
-			TunnelVertexDeclaration = new VertexDeclaration(GraphicsDevice, VertexPositionTexture.VertexElements);
+			TunnelVertexDeclaration = VertexPositionTexture.VertexDeclaration;
 
 			var vertices = new VertexPositionTexture[4];
 			vertices[0] = new VertexPositionTexture(new Vector3(-1, 1, 0), new Vector2(-1, 1));
 			vertices[1] = new VertexPositionTexture(new Vector3(1, 1, 0), new Vector2(1, 1));
-			vertices[2] = new VertexPositionTexture(new Vector3(1, -1, 0), new Vector2(1, -1));
-			vertices[3] = new VertexPositionTexture(new Vector3(-1, -1, 0), new Vector2(-1, -1));
+			vertices[2] = new VertexPositionTexture(new Vector3(-1, -1, 0), new Vector2(-1, -1));
+			vertices[3] = new VertexPositionTexture(new Vector3(1, -1, 0), new Vector2(1, -1));
 
-			vertexBuffer = new VertexBuffer(GraphicsDevice, VertexPositionTexture.SizeInBytes * vertices.Length, BufferUsage.WriteOnly);
+			vertexBuffer = new VertexBuffer(GraphicsDevice, TunnelVertexDeclaration, vertices.Length, BufferUsage.WriteOnly);
 			vertexBuffer.SetData(vertices, 0, vertices.Length);
 
 			//Getting sounds for lightning
@@ -630,24 +629,17 @@ namespace TG11___Im_back {
 					tunnelshape = 0.00001f;
 				}
 
-				tunnel.Begin();
-
 				// The tunnel runs at twice game speed.
 				tunnel.Parameters["TunnelTime"].SetValue(totalgametime*2);
 				tunnel.Parameters["TunnelX"].SetValue(tunnelshape);
 				tunnel.Parameters["TunnelY"].SetValue(tunnelshape);
 
 				foreach (EffectPass pass in tunnel.CurrentTechnique.Passes) {
-					pass.Begin();
+					pass.Apply();
 
-					graphics.GraphicsDevice.VertexDeclaration = TunnelVertexDeclaration;
-					graphics.GraphicsDevice.Vertices[0].SetSource(vertexBuffer, 0, VertexPositionTexture.SizeInBytes);
-					graphics.GraphicsDevice.DrawPrimitives(PrimitiveType.TriangleFan, 0, 4);
-
-					pass.End();
+					graphics.GraphicsDevice.SetVertexBuffer(vertexBuffer);
+					graphics.GraphicsDevice.DrawPrimitives(PrimitiveType.TriangleStrip, 0, 2);
 				}
-
-				tunnel.End();
 
 				spriteBatch.Begin();
 
