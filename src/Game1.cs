@@ -665,11 +665,11 @@ namespace TG11___Im_back {
 					);
 				}
 
-				if (totalgametime > 131)
-					this.Exit();
-
 				spriteBatch.End();
 			}
+
+			if (totalgametime > 131)
+				this.Exit();
 
 			#endregion
 			base.Draw(gameTime);
