@@ -236,10 +236,9 @@ namespace TG11___Im_back {
 			o++;
 
 			if (o >= 10) {
-				// rand.Next(1, 3) returns 1 or 2, so only lightning[1] and lightning[2] are drawn
-				// after the first pick. Before the first pick, lightning[0] is used. The pick
-				// changes every 10 updates.
-				xTexLightningRand = rand.Next(1, 3);
+				// rand.Next(0, 3) returns 0, 1 or 2, so any of the three lightning pictures can be
+				// drawn. The pick changes every 10 updates.
+				xTexLightningRand = rand.Next(0, 3);
 
 				o = 0;
 				p++;

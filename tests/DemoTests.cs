@@ -31,6 +31,23 @@ namespace Tests
         }
 
         [Fact]
+        public void LightningPicksAmongAllThreePicturesAndFlashes()
+        {
+            using (var demo = new DemoRun())
+            {
+                var seen = new HashSet<Color>();
+                foreach (var (from, to) in new[] { (8.05, 12.0), (55.05, 60.0) })
+                    for (double t = from; t < to; t += 1 / 60.0)
+                        seen.Add(At(demo.Frame(t), 10, 700));
+
+                Assert.Contains(new Color(32, 32, 128), seen);
+                Assert.Contains(new Color(128, 32, 128), seen);
+                Assert.Contains(new Color(32, 128, 128), seen);
+                Assert.Contains(Color.White, seen);
+            }
+        }
+
+        [Fact]
         public void TunnelIsDrawnShapedByTheSceneWithItsCaptionsOnTop()
         {
             using (var demo = new DemoRun())
