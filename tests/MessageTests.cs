@@ -1,4 +1,4 @@
-using System.Linq;
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using TG11___Im_back;
@@ -46,7 +46,7 @@ namespace Tests
             using (var batch = new SpriteBatch(demo.GraphicsDevice))
             {
                 var scroller = new AlphabetScroller(demo.Content.Load<SpriteFont>("consolas"));
-                System.Func<Color[]> render = () => demo.Render(() => { batch.Begin(); scroller.Draw(batch); batch.End(); });
+                Func<Color[]> render = () => demo.Render(() => { batch.Begin(); scroller.Draw(batch); batch.End(); });
 
                 scroller.SetMessage("A A", new Vector2(100, 200), Magenta);
                 Assert.False(scroller.IsIdle());
