@@ -80,6 +80,8 @@ namespace TG11___Im_back
             glyphsInFlight = 0;
             wantedCharacter = currentCharacter;
             characterFound = true;
+            scrollDirection = 0.0f;
+            messageIndex = message.Length;
         }
 
         public void SetMessage(string msg, Vector2 pos, Color color)
@@ -150,8 +152,8 @@ namespace TG11___Im_back
                 currentCharacter++;
             }
 
-            // Clamps to the drawn strip range. A wanted code outside 32..90 is never reached, so
-            // characterFound stays false and the effect never goes idle.
+            // Clamps to the drawn strip range. A wanted code outside 32..90 counts as reached at the
+            // nearest end of the strip, and its glyph still shows the wanted character.
             if (currentCharacter < 32)
                 currentCharacter = 32;
             else if (currentCharacter > 90)
@@ -159,7 +161,7 @@ namespace TG11___Im_back
 
             // The pause only starts counting once the strip sits on the wanted code, and it holds
             // the strip in place until then.
-            if (currentCharacter == wantedCharacter && !characterFound)
+            if (currentCharacter == Math.Clamp(wantedCharacter, 32, 90) && !characterFound)
             {
                 scrollFraction = 0;
                 scrollDirection = 0;

@@ -365,7 +365,7 @@ namespace TG11___Im_back {
 				// per frame.
 				for (int x = 0; x < 96; x++) {
 					for (int y = 0; y < screenHeight; y++) {
-						spriteBatch.Draw(blackPixel, new Vector2(x / 0.075f + (float)Math.Sin(((time - x * 10) * 500f)), y), new Color((byte)0, (byte)0, (byte)circle));
+						spriteBatch.Draw(blackPixel, new Vector2(x / 0.075f + (float)Math.Sin(((time - x * 10) * 500f)), y), new Color((byte)0, (byte)0, (byte)MathHelper.Clamp(circle, 0, 255)));
 					}
 				}
 

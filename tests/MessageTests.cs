@@ -40,7 +40,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SpacesTakeASlotRepeatedLettersTheirOwnAndResetDropsTheGlyphs()
+        public void SpacesTakeASlotRepeatedLettersTheirOwnResetDropsTheGlyphsAndLowercaseStillSettles()
         {
             using (var demo = new DemoRun())
             using (var batch = new SpriteBatch(demo.GraphicsDevice))
@@ -62,6 +62,12 @@ namespace Tests
 
                 scroller.Reset();
                 Assert.DoesNotContain(Magenta, render());
+
+                // Lowercase lies past the strip's end, so 'b' is taken at 'Z'.
+                scroller.SetMessage("Ab", new Vector2(100, 200), Magenta);
+                for (int step = 1; step < 600 && !scroller.GlyphsInFlight(); step++)
+                    scroller.Update(DemoRun.Time(step / 60.0));
+                Assert.True(Settled(render(), 132, 200));
             }
         }
     }
