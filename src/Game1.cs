@@ -345,9 +345,9 @@ namespace TG11___Im_back {
 		#region totalt awesome draws
 			float time = (float)gameTime.TotalGameTime.TotalSeconds;
 			_totalgametime += (float)gameTime.ElapsedGameTime.TotalSeconds;
-			// This is computed before time is scaled down. It swings between -100 and 100, and the
-			// byte cast is applied to it.
-			float circle = (float)Math.Sin(time * 5f) * 100;
+			// This is computed before time is scaled down. The sine swings between -100 and 100 and
+			// is clamped at 0, so the byte cast applied to it stays in range.
+			float circle = MathHelper.Clamp((float)Math.Sin(time * 5f) * 100, 0, 255);
 			time *= 0.1f;
 
 			// The scene bounds are strict, so a frame landing exactly on a whole second between
@@ -365,7 +365,7 @@ namespace TG11___Im_back {
 				// per frame.
 				for (int x = 0; x < 96; x++) {
 					for (int y = 0; y < screenHeight; y++) {
-						spriteBatch.Draw(blackPixel, new Vector2(x / 0.075f + (float)Math.Sin(((time - x * 10) * 500f)), y), new Color((byte)0, (byte)0, (byte)MathHelper.Clamp(circle, 0, 255)));
+						spriteBatch.Draw(blackPixel, new Vector2(x / 0.075f + (float)Math.Sin(((time - x * 10) * 500f)), y), new Color((byte)0, (byte)0, (byte)circle));
 					}
 				}
 

@@ -47,11 +47,15 @@ namespace Tests
             {
                 var scroller = new AlphabetScroller(demo.Content.Load<SpriteFont>("consolas"));
                 Func<Color[]> render = () => demo.Render(() => { batch.Begin(); scroller.Draw(batch); batch.End(); });
+                Action spell = () =>
+                {
+                    for (int step = 1; step < 600 && !scroller.GlyphsInFlight(); step++)
+                        scroller.Update(DemoRun.Time(step / 60.0));
+                };
 
                 scroller.SetMessage("A A", new Vector2(100, 200), Magenta);
                 Assert.False(scroller.IsIdle());
-                for (int step = 1; step < 600 && !scroller.GlyphsInFlight(); step++)
-                    scroller.Update(DemoRun.Time(step / 60.0));
+                spell();
                 Assert.True(scroller.IsIdle());
                 Assert.True(scroller.GlyphsInFlight());
 
@@ -65,8 +69,7 @@ namespace Tests
 
                 // Lowercase lies past the strip's end, so 'b' is taken at 'Z'.
                 scroller.SetMessage("Ab", new Vector2(100, 200), Magenta);
-                for (int step = 1; step < 600 && !scroller.GlyphsInFlight(); step++)
-                    scroller.Update(DemoRun.Time(step / 60.0));
+                spell();
                 Assert.True(Settled(render(), 132, 200));
             }
         }
