@@ -55,7 +55,7 @@ namespace TG11___Im_back {
 		};
 		List<Texture2D> lightning = new List<Texture2D>();
 		float xTexLightningRand;
-		int o, p, q;
+		int lightningPickUpdates, lightningPicks;
 
 		float lightningFrameCounter;
 		float lightningTextScale; //How much we should transform/scale
@@ -233,15 +233,15 @@ namespace TG11___Im_back {
 					skullAlpha += skullIncrement;
 				}
 			}
-			o++;
+			lightningPickUpdates++;
 
-			if (o >= 10) {
+			if (lightningPickUpdates >= 10) {
 				// rand.Next(0, 3) returns 0, 1 or 2, so any of the three lightning pictures can be
 				// drawn. The pick changes every 10 updates.
 				xTexLightningRand = rand.Next(0, 3);
 
-				o = 0;
-				p++;
+				lightningPickUpdates = 0;
+				lightningPicks++;
 			}
 
 			if (scaleLightningText) {
