@@ -100,7 +100,7 @@ namespace TG11___Im_back
             return (messageIndex >= message.Length && characterFound);
         }
 
-        public bool GlyphsInFlight()
+        public bool AllGlyphsSettled()
         {
             return (messageIndex >= message.Length && characterFound && 0 == glyphsInFlight);
         }

@@ -49,7 +49,7 @@ namespace Tests
                 Func<Color[]> render = () => demo.Render(() => { batch.Begin(); scroller.Draw(batch); batch.End(); });
                 Action spell = () =>
                 {
-                    for (int step = 1; step < 600 && !scroller.GlyphsInFlight(); step++)
+                    for (int step = 1; step < 600 && !scroller.AllGlyphsSettled(); step++)
                         scroller.Update(DemoRun.Time(step / 60.0));
                 };
 
@@ -57,7 +57,7 @@ namespace Tests
                 Assert.False(scroller.IsIdle());
                 spell();
                 Assert.True(scroller.IsIdle());
-                Assert.True(scroller.GlyphsInFlight());
+                Assert.True(scroller.AllGlyphsSettled());
 
                 var spelled = render();
                 Assert.True(Settled(spelled, 100, 200));
