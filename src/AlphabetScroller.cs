@@ -245,7 +245,7 @@ namespace TG11___Im_back
                         break;
 
                     case 2:
-                        g.position.X += g.velocity.X * (float)gameTime.ElapsedGameTime.TotalSeconds;;
+                        g.position.X += g.velocity.X * (float)gameTime.ElapsedGameTime.TotalSeconds;
                         if (g.velocity.X < 0 && g.position.X <= g.wantedPosition.X)
                         {
                             g.position.X = g.wantedPosition.X;

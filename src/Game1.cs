@@ -356,7 +356,7 @@ namespace TG11___Im_back {
 				spriteBatch.DrawString(kootenay_large,
 					string.Format("Warning:\nMetaballs might occure!"),
 					new Vector2(100, 250),
-					new Color((byte)110, (byte)0, (byte)175)
+					new Color(110, 0, 175)
 				);
 			}
 			if (totalgametime > 3 && totalgametime < 8) {
@@ -365,45 +365,45 @@ namespace TG11___Im_back {
 				// per frame.
 				for (int x = 0; x < 96; x++) {
 					for (int y = 0; y < screenHeight; y++) {
-						spriteBatch.Draw(blackPixel, new Vector2(x / 0.075f + (float)Math.Sin(((time - x * 10) * 500f)), y), new Color((byte)0, (byte)0, (byte)circle));
+						spriteBatch.Draw(blackPixel, new Vector2(x / 0.075f + (float)Math.Sin(((time - x * 10) * 500f)), y), new Color(0, 0, (byte)circle));
 					}
 				}
 
 				// 1920 * 0.6 / 150 = 7.68, so 8 fish are drawn, spaced 1 / 0.003 (about 333 px)
 				// apart.
 				for (int x = 0; x < 1920f * 0.6f / 150; x++) {
-					spriteBatch.Draw(fish, new Vector2(-(640) + time * 1000 + x / 0.003f, (float)Math.Sin((double)(time - x * 10)) * 200 + 300), Color.Blue);
+					spriteBatch.Draw(fish, new Vector2(-(640) + time * 1000 + x / 0.003f, (float)Math.Sin(time - x * 10) * 200 + 300), Color.Blue);
 				}
 
 				for (int x = 0; x < screenWidth * 2; x++) {
-					spriteBatch.Draw(longpixel, new Vector2(x, 310 + (float)Math.Sin(((time * 2 - x) * 6.29f)) * 50), new Color((byte)0, (byte)242, (byte)251));
-
-				}
-
-				for (int x = 0; x < screenWidth * 2; x++) {
-					spriteBatch.Draw(longpixel, new Vector2(x, 310 + (float)Math.Sin(((time * 3 - 100 - x) * 6.29f)) * 150 + 100), new Color((byte)0, (byte)242, (byte)251));
+					spriteBatch.Draw(longpixel, new Vector2(x, 310 + (float)Math.Sin(((time * 2 - x) * 6.29f)) * 50), new Color(0, 242, 251));
 
 				}
 
 				for (int x = 0; x < screenWidth * 2; x++) {
-					spriteBatch.Draw(longpixel, new Vector2(x, 310 + (float)Math.Sin(((time * 2 - x) * 6.29f)) * 50), new Color((byte)0, (byte)242, (byte)251));
+					spriteBatch.Draw(longpixel, new Vector2(x, 310 + (float)Math.Sin(((time * 3 - 100 - x) * 6.29f)) * 150 + 100), new Color(0, 242, 251));
+
 				}
 
 				for (int x = 0; x < screenWidth * 2; x++) {
-					spriteBatch.Draw(longpixel, new Vector2(x + (float)Math.Sin(((time - x) * 6.295f)) * 50 - 100, 310 + (float)Math.Sin(((time - x) * 6.295f)) * 50 - 50), new Color((byte)0, (byte)242, (byte)251));
+					spriteBatch.Draw(longpixel, new Vector2(x, 310 + (float)Math.Sin(((time * 2 - x) * 6.29f)) * 50), new Color(0, 242, 251));
 				}
 
 				for (int x = 0; x < screenWidth * 2; x++) {
-					spriteBatch.Draw(longpixel, new Vector2(x, 360 + (float)Math.Sin(((time - x) * 6.298f)) * 50), new Color((byte)0, (byte)242, (byte)251));
+					spriteBatch.Draw(longpixel, new Vector2(x + (float)Math.Sin(((time - x) * 6.295f)) * 50 - 100, 310 + (float)Math.Sin(((time - x) * 6.295f)) * 50 - 50), new Color(0, 242, 251));
 				}
 
 				for (int x = 0; x < screenWidth * 2; x++) {
-					spriteBatch.Draw(longpixel, new Vector2(x, 285 + (float)Math.Sin(((time - x) * 6.293f)) * 60), new Color((byte)0, (byte)242, (byte)251));
+					spriteBatch.Draw(longpixel, new Vector2(x, 360 + (float)Math.Sin(((time - x) * 6.298f)) * 50), new Color(0, 242, 251));
+				}
+
+				for (int x = 0; x < screenWidth * 2; x++) {
+					spriteBatch.Draw(longpixel, new Vector2(x, 285 + (float)Math.Sin(((time - x) * 6.293f)) * 60), new Color(0, 242, 251));
 				}
 
 				for (int y = 0; y < 2; y++)
 					for (int x = 0; x < screenWidth * 2; x++)
-						spriteBatch.Draw(longpixel, new Vector2(x, 310 + (float)Math.Sin((double)((time - x) * 6.29f)) * 100 + 150), new Color((byte)0, (byte)242, (byte)251));
+						spriteBatch.Draw(longpixel, new Vector2(x, 310 + (float)Math.Sin(((time - x) * 6.29f)) * 100 + 150), new Color(0, 242, 251));
 
 				// The text appears once the intro alpha has dropped to 150, which is 35 fade steps
 				// (about 1.2 s) after start.
@@ -436,7 +436,7 @@ namespace TG11___Im_back {
 				// not). It is also true once counting has reached maxrandoms, which leaves the
 				// white flash and the skull up for good.
 				if ((generated_randoms / 4 % 2 == 0 | generated_randoms >= maxrandoms)) {
-					spriteBatch.Draw(pixel, new Rectangle(0, 0, screenWidth, screenHeight), new Color((byte)255, (byte)255, (byte)255, (byte)255));
+					spriteBatch.Draw(pixel, new Rectangle(0, 0, screenWidth, screenHeight), new Color(255, 255, 255, 255));
 					spriteBatch.Draw(skull, new Vector2(0, -100), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(skullAlpha, 0, 255)));
 				}
 				}
@@ -462,7 +462,7 @@ namespace TG11___Im_back {
 				// The add flags make each scene queue its messages once. Without them the queue
 				// would grow every frame while the scene lasts.
 				if (addmsg1) {
-					messages.Add(new Message("WITH A CHANCE OF MEATBALLS?", 200, 250, new Color((byte)255, (byte)0, (byte)255)));
+					messages.Add(new Message("WITH A CHANCE OF MEATBALLS?", 200, 250, new Color(255, 0, 255)));
 					addmsg1 = false;
 				}
 
@@ -480,7 +480,7 @@ namespace TG11___Im_back {
 				spriteBatch.DrawString(kootenay,
 					string.Format("MEATBALLPOWER!!"),
 					new Vector2(540, 250),
-					new Color((byte)255, (byte)0, (byte)255)
+					new Color(255, 0, 255)
 				);
 				spriteBatch.Draw(meatball, spritePosition, Color.White);
 
@@ -497,19 +497,19 @@ namespace TG11___Im_back {
 				spriteBatch.DrawString(kootenay_large,
 					string.Format("Meatballs goes out to "),
 					new Vector2(50, 100),
-					new Color((byte)255, (byte)255, (byte)255)
+					new Color(255, 255, 255)
 				);
 
 				if (addmsg2) {
-					messages.Add(new Message("EXCESS", 392, 250, new Color((byte)255, (byte)0, (byte)255)));
-					messages.Add(new Message("OUTRACKS", 616, 290, new Color((byte)255, (byte)0, (byte)255)));
-					messages.Add(new Message("GAMMEL", 32, 450, new Color((byte)255, (byte)0, (byte)255)));
-					messages.Add(new Message("OPLAND", 256, 450, new Color((byte)255, (byte)0, (byte)255)));
-					messages.Add(new Message("AF", 480, 450, new Color((byte)255, (byte)0, (byte)255)));
-					messages.Add(new Message("1891", 576, 450, new Color((byte)255, (byte)0, (byte)255)));
-					messages.Add(new Message("DARKLITE", 200, 330, new Color((byte)255, (byte)0, (byte)255)));
-					messages.Add(new Message("KVASIGEN", 400, 380, new Color((byte)255, (byte)0, (byte)255)));
-					messages.Add(new Message("NEONPULSE ", 800, 350, new Color((byte)255, (byte)0, (byte)255)));
+					messages.Add(new Message("EXCESS", 392, 250, new Color(255, 0, 255)));
+					messages.Add(new Message("OUTRACKS", 616, 290, new Color(255, 0, 255)));
+					messages.Add(new Message("GAMMEL", 32, 450, new Color(255, 0, 255)));
+					messages.Add(new Message("OPLAND", 256, 450, new Color(255, 0, 255)));
+					messages.Add(new Message("AF", 480, 450, new Color(255, 0, 255)));
+					messages.Add(new Message("1891", 576, 450, new Color(255, 0, 255)));
+					messages.Add(new Message("DARKLITE", 200, 330, new Color(255, 0, 255)));
+					messages.Add(new Message("KVASIGEN", 400, 380, new Color(255, 0, 255)));
+					messages.Add(new Message("NEONPULSE ", 800, 350, new Color(255, 0, 255)));
 					addmsg2 = false;
 				}
 				scroller.Draw(spriteBatch);
@@ -523,12 +523,12 @@ namespace TG11___Im_back {
 				spriteBatch.DrawString(kootenay,
 					string.Format("Will there be any metaballs?"),
 					new Vector2(50, 300),
-					new Color((byte)110, (byte)0, (byte)175)
+					new Color(110, 0, 175)
 				);
 				spriteBatch.DrawString(kootenay,
 					string.Format("Only gameTime can and will tell..."),
 					new Vector2(200, 350),
-					new Color((byte)110, (byte)0, (byte)175)
+					new Color(110, 0, 175)
 				);
 				spriteBatch.Draw(border, Vector2.Zero, Color.White);
 			}
@@ -539,7 +539,7 @@ namespace TG11___Im_back {
 				// Same flash rule as the first lightning scene. It shares the same counters, so
 				// the flash state left over from the earlier run carries into this scene.
 				if ((generated_randoms / 4 % 2 == 0 | generated_randoms >= maxrandoms)) {
-					spriteBatch.Draw(pixel, new Rectangle(0, 0, screenWidth, screenHeight), new Color((byte)255, (byte)255, (byte)255, (byte)255));
+					spriteBatch.Draw(pixel, new Rectangle(0, 0, screenWidth, screenHeight), new Color(255, 255, 255, 255));
 					spriteBatch.Draw(skull, new Vector2(0, -100), new Color((byte)255, (byte)255, (byte)255, (byte)MathHelper.Clamp(skullAlpha, 0, 255)));
 				}
 				}
@@ -549,7 +549,7 @@ namespace TG11___Im_back {
 				spriteBatch.DrawString(kootenay,
 					string.Format("Oh and yeah, sorry dear sceners @ EG\nbut next year I will write my demo home\nso I can party hard with you! :D"),
 					new Vector2(100, 250),
-					new Color((byte)110, (byte)0, (byte)161)
+					new Color(110, 0, 161)
 				);
 				spriteBatch.Draw(border, Vector2.Zero, Color.White);
 				// The scroller is reset before the credits queue, so the credits start from a
@@ -566,10 +566,10 @@ namespace TG11___Im_back {
 				);
 
 				if (addmsg4 && totalgametime > 68) {
-					messages.Add(new Message("MELVETIA ", 350, 215, new Color((byte)110, (byte)0, (byte)161)));
-					messages.Add(new Message("VANTIX ", 350, 275, new Color((byte)110, (byte)0, (byte)161)));
-					messages.Add(new Message("MELVETIA (WITH A LOT OF HELP) ", 350, 340, new Color((byte)110, (byte)0, (byte)161)));
-					messages.Add(new Message("THANKS FOR ALL YOUR HELP GUYS!", 200, 500, new Color((byte)255, (byte)0, (byte)255)));
+					messages.Add(new Message("MELVETIA ", 350, 215, new Color(110, 0, 161)));
+					messages.Add(new Message("VANTIX ", 350, 275, new Color(110, 0, 161)));
+					messages.Add(new Message("MELVETIA (WITH A LOT OF HELP) ", 350, 340, new Color(110, 0, 161)));
+					messages.Add(new Message("THANKS FOR ALL YOUR HELP GUYS!", 200, 500, new Color(255, 0, 255)));
 					addmsg4 = false;
 				}
 
@@ -660,7 +660,7 @@ namespace TG11___Im_back {
 						string.Format("MEATBALL"),
 
 						new Vector2(400, 135),
-						new Color((byte)255, (byte)0, (byte)255)
+						new Color(255, 0, 255)
 					);
 				}
 
